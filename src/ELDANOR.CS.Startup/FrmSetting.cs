@@ -1,0 +1,116 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using ELDANOR.CS.Startup.Models;
+using ELDANOR.CS.Startup.Util;
+
+namespace ELDANOR.CS.Startup
+{
+    public partial class winSet : Form
+    {
+        private Point _downPoint;
+
+        public winSet()
+        {
+            InitializeComponent();
+
+            bool.TryParse(IniHelper.IniReadValue("ELDANORClient", "SelfStart"), out var bol);
+            chbSelfStart.Checked = bol;
+            ucTitle.Text = LanguageHelper.Language("SystemSettings");
+            label1.Text = LanguageHelper.Language("SystemAddress");
+            label2.Text = LanguageHelper.Language("Program");
+            _save.Text = LanguageHelper.Language("Save");
+            chbSelfStart.Text = LanguageHelper.Language("PowerOnSelfStart");
+            MethodHelper.thisForm = null;
+        }
+
+        private void frm_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+                _save_Click(sender, e);
+        }
+
+        private void _save_Click(object sender, EventArgs e)
+        {
+            var save = _txtUrl.Text;
+            if (save == string.Empty)
+            {
+                MethodHelper.ELDANORMessage("SystemAddressNoEmpty");
+                return;
+            }
+
+            if (save.ToLower().IndexOf("http://", StringComparison.Ordinal) < 0 &&
+                save.ToLower().IndexOf("https://", StringComparison.Ordinal) < 0)
+            {
+                if (save.ToLower().IndexOf("http:", StringComparison.Ordinal) < 0 &&
+                    save.ToLower().IndexOf("https:", StringComparison.Ordinal) < 0)
+                    save = "http://" + save;
+                else
+                {
+                    MethodHelper.ELDANORMessage("InputCorrectSystemAddress");
+                    return;
+                }
+            }
+
+            if (!save.EndsWith("/"))
+                save += "/";
+            if (save.Length <= 7)
+            {
+                MethodHelper.ELDANORMessage("InputCompleteSystemAddress");
+                return;
+            }
+
+            IniHelper.IniWriteValue("SetConfig", "ServerUrl", save, "ServerAddress");
+
+            MethodHelper.entity = (ProceduralEntity)cbbCategory.SelectedItem;
+
+            IniHelper.IniWriteValue("SetConfig", "ServerUrl", save, "ServerAddress");
+
+            File.WriteAllText(
+                $"{Application.StartupPath}//{MethodHelper.entity.Category}/system.txt",
+                save, Encoding.GetEncoding("gb2312"));
+            Hide();
+            var isSelect = chbSelfStart.Checked;
+
+            RegeditHelper.ClientRegedit(MethodHelper.entity.Category, isSelect);
+            var frm = new winStartup();
+            frm.ShowDialog();
+            Application.ExitThread();
+            MethodHelper.CreateWshShell(MethodHelper.entity);
+        }
+
+        private void ucCloseBTN_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void winSet_Load(object sender, EventArgs e)
+        {
+            cbbCategory.DataSource = MethodHelper.listPEntity;
+            cbbCategory.ValueMember = "Category";
+            cbbCategory.DisplayMember = "ProceduralName";
+            cbbCategory.SelectedIndex = 0;
+        }
+
+        private void cbbCategory_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            chbSelfStart.Checked = false;
+            var item = (ProceduralEntity)cbbCategory.SelectedItem;
+            if (item != null) chbSelfStart.Enabled = string.IsNullOrEmpty(item.ServiceName);
+        }
+
+        private void _MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+                Location = new Point(Location.X + e.X - _downPoint.X, Location.Y + e.Y - _downPoint.Y);
+        }
+
+        private void _MouseDown(object sender, MouseEventArgs e)
+        {
+            _downPoint = new Point(e.X, e.Y);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Windows.Forms;
+using ELDANOR.CS.Startup.Util;
+
+namespace ELDANOR.CS.Startup {
+    static class Program {
+        /// <summary>
+        /// 应用程序的主入口点。
+        /// </summary>
+        [STAThread]
+        static void Main() {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new winStartup());
+        }
+    }
+}
