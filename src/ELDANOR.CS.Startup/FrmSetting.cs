@@ -69,6 +69,7 @@ namespace ELDANOR.CS.Startup
 
             IniHelper.IniWriteValue("SetConfig", "ServerUrl", save, "ServerAddress");
 
+            Directory.CreateDirectory($"{Application.StartupPath}//{MethodHelper.entity.Category}");
             File.WriteAllText(
                 $"{Application.StartupPath}//{MethodHelper.entity.Category}/system.txt",
                 save, Encoding.GetEncoding("gb2312"));

@@ -1,0 +1,164 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Web.Security;
+using System.Windows.Forms;
+using ELDANOR.CS.Startup.Models;
+using ELDANOR.CS.Startup.Util;
+using Microsoft.CSharp;
+using Microsoft.Win32;
+using NUnit.Framework;
+
+namespace ELDANOR.CS.Startup.Tests
+{
+    /// <summary>
+    /// The launcher's jobs as the program runs them. The start folder is this folder (the console runner runs
+    /// from here); the registry and the desktop are those of the HOME that the test command gives.
+    /// </summary>
+    [TestFixture, RequiresSTA]
+    public class LauncherTests
+    {
+        private static readonly string Installed = Path.Combine(Application.StartupPath, "WMSLableProline");
+        private string address;
+
+        [TestFixtureSetUp]
+        public void StartServer()
+        {
+            string category = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "upgrade", "WMSLableProline");
+            Write(category, "ver.txt", "1010003");
+            Write(Path.Combine(category, "setup", "app", "data"), "settings.txt", "full");
+            Write(Path.Combine(category, "upgrade", "1010002", "upgrade"), "notes.txt", "1010002");
+            Write(Path.Combine(category, "upgrade", "1010003", "upgrade"), "notes.txt", "1010003");
+            // the program: records the arguments it was started with
+            new CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(category, "setup", "app", "ELDANORProline.exe") },
+                "class P { static void Main(string[] a) { System.IO.File.WriteAllText(@\"" + Path.Combine(Installed, "started.txt") + "\", string.Join(\" \", a)); } }");
+            string port = FreePort();
+            address = "127.0.0.1:" + port;
+            new Thread(() => UpdateServer.Main(new[] { Path.Combine(category, "..", ".."), port })) { IsBackground = true }.Start();
+        }
+
+        [SetUp]
+        public void NewInstall()
+        {
+            foreach (string folder in new[] { "config", "WMSLableProline" })
+                if (Directory.Exists(Path.Combine(Application.StartupPath, folder)))
+                    Directory.Delete(Path.Combine(Application.StartupPath, folder), true);
+            Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Windows\CurrentVersion\ELDANORClient", false);
+            typeof(winStartup).GetField("_systemUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
+        }
+
+        [Test]
+        public void FirstStartAsksForTheAddressRecordsItAndGoesOnToTheUpdate()
+        {
+            // winStartup opens the settings form when it reads no address; shown here on its own, for Mono loses
+            // the quit of Application.Exit once the settings form is gone, and a loop around it would never end
+            new winStartup();
+            winSet form = new winSet();
+            form.Show();
+            form.Controls.Find("_txtUrl", true)[0].Text = address;
+            ((CheckBox)form.Controls.Find("chbSelfStart", true)[0]).Checked = true;
+            ((Button)form.Controls.Find("_save", true)[0]).PerformClick();
+            Application.DoEvents(); // takes the quit that Application.ExitThread leaves behind
+
+            string url = "http://" + address + "/";
+            Assert.AreEqual(url, IniHelper.IniReadValue("SetConfig", "ServerUrl", "ServerAddress"));
+            Assert.AreEqual(url, File.ReadAllText(Path.Combine(Installed, "system.txt")));
+            Assert.AreEqual("WMSLableProline", RegeditHelper.GetClientCategory());
+            string md5 = FormsAuthentication.HashPasswordForStoringInConfigFile(Application.ExecutablePath, "MD5");
+            Assert.AreEqual(Application.ExecutablePath + " -s", RegeditHelper.ReadValue("Run", md5));
+            AssertStarted();
+        }
+
+        [Test]
+        public void StartBringsTheProgramUpToTheServerVersionAndStartsIt()
+        {
+            Run();
+
+            Assert.AreEqual("full", File.ReadAllText(Path.Combine(Installed, "data", "settings.txt")));
+            Assert.AreEqual("1010003", File.ReadAllText(Path.Combine(Installed, "notes.txt")));
+            Assert.AreEqual("1010003", IniHelper.IniReadValue("ELDANORProline", "Ver", "Ver"));
+            Assert.AreEqual("1010003", File.ReadAllText(Path.Combine(Installed, "ver.txt")));
+            Assert.IsFalse(Directory.Exists(Path.Combine(Installed, "download")));
+            AssertStarted();
+        }
+
+        [Test]
+        public void StartAtTheServerVersionDownloadsNoPackage()
+        {
+            Run();
+            AssertStarted();
+            File.WriteAllText(Path.Combine(Installed, "notes.txt"), "kept");
+            File.Delete(Path.Combine(Installed, "started.txt"));
+
+            Run();
+
+            Assert.AreEqual("kept", File.ReadAllText(Path.Combine(Installed, "notes.txt")));
+            AssertStarted();
+        }
+
+        [Test]
+        public void ClientCategoryIsFoundAgainOnlyOnceRecorded()
+        {
+            Assert.AreEqual("", RegeditHelper.GetClientCategory());
+            RegeditHelper.ClientRegedit("WMSLableProline", false);
+            Assert.AreEqual("WMSLableProline", RegeditHelper.GetClientCategory());
+        }
+
+        [Test]
+        public void DownloadFileAnswersFalseForAMissingFileAndThrowsWithoutServer()
+        {
+            Assert.IsFalse(GZipCompress.DownloadFile("http://" + address + "/upgrade/WMSLableProline/upgrade/1010004/upgrade.rar", Path.GetTempFileName()));
+            Assert.Throws<WebException>(() => GZipCompress.DownloadFile("http://127.0.0.1:" + FreePort() + "/ver.txt"));
+        }
+
+        [Test]
+        public void DesktopShortcutStartsTheLauncher()
+        {
+            MethodHelper.CreateWshShell(ProceduralEntity.InitEntityList()[0]);
+
+            string shortcut = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "ELDANOR4.lnk");
+            CollectionAssert.AreEqual(new[] { "TargetPath=" + Application.ExecutablePath, "WorkingDirectory=" + Application.StartupPath, "Hotkey=Ctrl+Shift+A", "Description=ELDANORProline" }, File.ReadAllLines(shortcut));
+        }
+
+        private void Run()
+        {
+            IniHelper.IniWriteValue("SetConfig", "ServerUrl", "http://" + address + "/", "ServerAddress");
+            RegeditHelper.ClientRegedit("WMSLableProline", false);
+            Start();
+        }
+
+        private static void Start()
+        {
+            Application.Run(new winStartup());
+        }
+
+        private static void AssertStarted()
+        {
+            string file = Path.Combine(Installed, "started.txt");
+            for (int i = 0; i < 100 && !File.Exists(file); i++)
+                Thread.Sleep(200);
+            Assert.AreEqual("ELDANOR", File.ReadAllText(file));
+        }
+
+        private static void Write(string folder, string name, string text)
+        {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, name), text);
+        }
+
+        private static string FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+            listener.Stop();
+            return port;
+        }
+    }
+}
