@@ -1,7 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
