@@ -129,11 +129,6 @@ namespace ELDANOR.CS.Startup.Tests
         {
             IniHelper.IniWriteValue("SetConfig", "ServerUrl", "http://" + address + "/", "ServerAddress");
             RegeditHelper.ClientRegedit("WMSLableProline", false);
-            Start();
-        }
-
-        private static void Start()
-        {
             Application.Run(new winStartup());
         }
 
