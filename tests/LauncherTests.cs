@@ -134,10 +134,10 @@ namespace ELDANOR.CS.Startup.Tests
 
         private static void AssertStarted()
         {
-            string file = Path.Combine(Installed, "started.txt");
-            for (int i = 0; i < 100 && !File.Exists(file); i++)
-                Thread.Sleep(200);
-            Assert.AreEqual("ELDANOR", File.ReadAllText(file));
+            string file = Path.Combine(Installed, "started.txt"), arguments = "";
+            for (int i = 0; i < 100 && arguments == ""; i++, Thread.Sleep(200))
+                arguments = File.Exists(file) ? File.ReadAllText(file) : ""; // the program makes the file, then writes it
+            Assert.AreEqual("ELDANOR", arguments);
         }
 
         private static void Write(string folder, string name, string text)
