@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -23,12 +24,12 @@ namespace ELDANOR.CS.Startup.Tests
     public class LauncherTests
     {
         private static readonly string Installed = Path.Combine(Application.StartupPath, "WMSLableProline");
-        private string address;
+        private string address, server;
 
         [TestFixtureSetUp]
         public void StartServer()
         {
-            string category = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "upgrade", "WMSLableProline");
+            string category = server = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "upgrade", "WMSLableProline");
             Write(category, "ver.txt", "1010003");
             Write(Path.Combine(category, "setup", "app", "data"), "settings.txt", "full");
             Write(Path.Combine(category, "upgrade", "1010002", "upgrade"), "notes.txt", "1010002");
@@ -102,11 +103,88 @@ namespace ELDANOR.CS.Startup.Tests
         }
 
         [Test]
+        public void StartWhileTheProgramRunsSaysSoAndLeavesItsFilesAlone()
+        {
+            string program = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "ELDANORProline");
+            Directory.CreateDirectory(Path.GetDirectoryName(program));
+            File.Copy("/bin/sleep", program); // any program that runs under that name
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+            bool told = false;
+            answer.Tick += (sender, e) => {
+                foreach (Form form in Application.OpenForms)
+                    if (form.Text == "ELDANOR") { told = true; form.Close(); break; } // the message box
+            };
+            using (System.Diagnostics.Process running = System.Diagnostics.Process.Start(program, "60"))
+            {
+                IniHelper.IniWriteValue("SetConfig", "ServerUrl", "http://" + address + "/", "ServerAddress");
+                RegeditHelper.ClientRegedit("WMSLableProline", false);
+                // shown rather than run: Mono loses the quit of Application.Exit when it comes during the message
+                winStartup launcher = new winStartup();
+                launcher.Show();
+                while (!launcher.IsDisposed)
+                    Application.DoEvents();
+                running.Kill();
+            }
+            answer.Dispose();
+
+            Assert.IsTrue(told);
+            Assert.IsFalse(Directory.Exists(Installed));
+            Assert.AreEqual("", IniHelper.IniReadValue("ELDANORProline", "Ver", "Ver"));
+        }
+
+        [Test]
+        public void PatchThatIsMissingOrFailsEndsTheUpdateAtTheVersionBeforeIt()
+        {
+            File.WriteAllText(Path.Combine(server, "ver.txt"), "1010004");
+            try { Run(); } finally { File.WriteAllText(Path.Combine(server, "ver.txt"), "1010003"); }
+            Assert.AreEqual("1010003", IniHelper.IniReadValue("ELDANORProline", "Ver", "Ver"));
+            AssertStarted();
+
+            NewInstall();
+            Write(Installed, "docs", "a file where patch 1010002 brings a folder");
+            Write(Path.Combine(server, "upgrade", "1010002", "upgrade", "docs"), "readme.txt", "readme");
+            try { Run(); } finally { Directory.Delete(Path.Combine(server, "upgrade", "1010002", "upgrade", "docs"), true); }
+            Assert.AreEqual("1010001", IniHelper.IniReadValue("ELDANORProline", "Ver", "Ver"));
+            Assert.AreEqual("1010002", File.ReadAllText(Path.Combine(Installed, "notes.txt")));
+        }
+
+        [Test]
+        public void OldFlatInstallMovesIntoItsCategoryFolderBesideWhatIsThere()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Write(folder, "ELDANORProline.exe", "program");
+            Write(Path.Combine(folder, "data"), "settings.txt", "settings");
+            Write(Path.Combine(folder, "WMSLableProline"), "kept.txt", "kept");
+            MethodHelper.entity = ProceduralEntity.InitEntityList()[0];
+
+            new winStartup().CopyDirectory(folder, folder + "\\WMSLableProline");
+
+            CollectionAssert.AreEquivalent(new[] { "WMSLableProline" }, Directory.GetFileSystemEntries(folder).Select(Path.GetFileName));
+            CollectionAssert.AreEquivalent(new[] { "ELDANORProline.exe", "data", "kept.txt" }, Directory.GetFileSystemEntries(Path.Combine(folder, "WMSLableProline")).Select(Path.GetFileName));
+            Assert.AreEqual("settings", File.ReadAllText(Path.Combine(folder, "WMSLableProline", "data", "settings.txt")));
+        }
+
+        [Test]
         public void ClientCategoryIsFoundAgainOnlyOnceRecorded()
         {
             Assert.AreEqual("", RegeditHelper.GetClientCategory());
             RegeditHelper.ClientRegedit("WMSLableProline", false);
             Assert.AreEqual("WMSLableProline", RegeditHelper.GetClientCategory());
+            RegeditHelper.DeleteSubKey("ELDANORClient");
+            Assert.AreEqual("", RegeditHelper.GetClientCategory());
+        }
+
+        [Test]
+        public void SelfStartEntryGoesWhenUntickedAndLeavesTheOthers()
+        {
+            string md5 = FormsAuthentication.HashPasswordForStoringInConfigFile(Application.ExecutablePath, "MD5");
+            RegeditHelper.CreateSubKey("Run");
+            RegeditHelper.SetValue("Run", "Other", "other.exe");
+            RegeditHelper.ClientRegedit("WMSLableProline", true);
+            RegeditHelper.ClientRegedit("WMSLableProline", false);
+
+            Assert.IsNull(RegeditHelper.ReadValue("Run", md5));
+            Assert.AreEqual("other.exe", RegeditHelper.ReadValue("Run", "Other"));
         }
 
         [Test]

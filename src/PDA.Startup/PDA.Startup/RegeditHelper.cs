@@ -105,8 +105,7 @@ namespace ELDANOR.CS.Startup.Util
         {
             using (RegistryKey key = rKey)
             {
-                path = ConvertPath(path);
-                if (IsRegeditItemExist(path)) key.DeleteSubKey(path, false);
+                if (IsRegeditItemExist(path)) key.DeleteSubKey(ConvertPath(path), false);
             }
         }
 
@@ -198,7 +197,7 @@ namespace ELDANOR.CS.Startup.Util
                     IniHelper.IniWriteValue("ELDANORClient", "SelfStart", null);
                 }
                 else
-                    DeleteSubKey(regPath);
+                    rKey.OpenSubKey(ConvertPath(regPath), true).DeleteValue(keyName, false);
             }
             catch (Exception ex)
             {

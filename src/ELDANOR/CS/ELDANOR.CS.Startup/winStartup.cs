@@ -82,6 +82,17 @@ namespace ELDANOR.CS.Startup {
                             control.WaitForStatus(ServiceControllerStatus.Stopped);
                         MethodHelper.WriteLog("WindowSetup_Load Service stop");
                     }
+                    if (string.IsNullOrEmpty(MethodHelper.entity.ServiceName)) {
+                        if (Process.GetProcessesByName(MethodHelper.entity.ProceduralName).ToList().Count > 0) {
+                            MethodHelper.ELDANORMessage("ProgramAlreadyRunning");
+                            Close();
+                            return;
+                        } else {
+                            MethodHelper.CreateWshShell(MethodHelper.entity);
+                            Screen poScreen = Screen.FromPoint(new Point(Cursor.Position.X, Cursor.Position.Y));
+                            this.Location = new Point((poScreen.Bounds.Width - this.Width) / 2, (poScreen.Bounds.Height - this.Height) / 2);
+                        }
+                    }
                     if (System.IO.File.Exists(MethodHelper._strPath + "\\" + MethodHelper.entity.ProceduralName + ".exe")) {
                         CopyDirectory(MethodHelper._strPath, MethodHelper._strPath + "\\" + MethodHelper.entity.Category);
                     }
@@ -93,16 +104,6 @@ namespace ELDANOR.CS.Startup {
                     worker.RunWorkerAsync();
                 }
 
-                if (string.IsNullOrEmpty(MethodHelper.entity.ServiceName)) {
-                    if (Process.GetProcessesByName(MethodHelper.entity.ProceduralName).ToList().Count > 0) {
-                        MethodHelper.ELDANORMessage("ProgramAlreadyRunning");
-                        return;
-                    } else {
-                        MethodHelper.CreateWshShell(MethodHelper.entity);
-                        Screen poScreen = Screen.FromPoint(new Point(Cursor.Position.X, Cursor.Position.Y));
-                        this.Location = new Point((poScreen.Bounds.Width - this.Width) / 2, (poScreen.Bounds.Height - this.Height) / 2);
-                    }
-                }
                 LBTitle.Text = LanguageHelper.Language("UpdateELDANORVersion");
                 lbState.Text = LanguageHelper.Language("Updating");
             } catch (Exception ex) {
@@ -119,6 +120,8 @@ namespace ELDANOR.CS.Startup {
                     Directory.CreateDirectory(destPath);
                 }
                 foreach (FileSystemInfo i in fileinfo) {
+                    if (i.FullName == new DirectoryInfo(destPath).FullName)
+                        continue;
                     if (i is DirectoryInfo) {
                         if (!Directory.Exists(destPath + "\\" + i.Name)) {
                             Directory.CreateDirectory(destPath + "\\" + i.Name);
@@ -241,6 +244,7 @@ namespace ELDANOR.CS.Startup {
                         try {
                             string UpgradeUrl = _systemUrl + "/upgrade/" + MethodHelper.entity.Category + "/upgrade/" + i.ToString() + j.ToString().PadLeft(4, '0') + "/upgrade.rar";
                             if (!GZipCompress.DownloadFile(UpgradeUrl, RarPath + "upgrade_rar")) {
+                                UpgradeNumber = i.ToString() + (j - 1).ToString().PadLeft(4, '0');
                                 break;
                             }
                             this.BeginInvoke(new MethodInvoker(() => {
@@ -257,6 +261,8 @@ namespace ELDANOR.CS.Startup {
                             worker.ReportProgress((int)_iProcessbar);
                         } catch (Exception ex) {
                             MethodHelper.WriteLog(ex.ToString());
+                            UpgradeNumber = i.ToString() + (j - 1).ToString().PadLeft(4, '0');
+                            break;
                         }
                     }
                 }
