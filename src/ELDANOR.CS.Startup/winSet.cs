@@ -17,8 +17,8 @@ namespace ELDANOR.CS.Startup
         {
             InitializeComponent();
 
-            bool.TryParse(IniHelper.IniReadValue("ELDANORClient", "SelfStart"), out var bol);
-            chbSelfStart.Checked = bol;
+            bool.TryParse(IniHelper.IniReadValue("ELDANORClient", "SelfStart"), out var selfStart);
+            chbSelfStart.Checked = selfStart;
             ucTitle.Text = LanguageHelper.Language("SystemSettings");
             label1.Text = LanguageHelper.Language("SystemAddress");
             label2.Text = LanguageHelper.Language("Program");
@@ -35,19 +35,19 @@ namespace ELDANOR.CS.Startup
 
         private void _save_Click(object sender, EventArgs e)
         {
-            var save = _txtUrl.Text;
-            if (save == string.Empty)
+            var url = _txtUrl.Text;
+            if (url == string.Empty)
             {
                 MethodHelper.ELDANORMessage("SystemAddressNoEmpty");
                 return;
             }
 
-            if (save.ToLower().IndexOf("http://", StringComparison.Ordinal) < 0 &&
-                save.ToLower().IndexOf("https://", StringComparison.Ordinal) < 0)
+            if (url.ToLower().IndexOf("http://", StringComparison.Ordinal) < 0 &&
+                url.ToLower().IndexOf("https://", StringComparison.Ordinal) < 0)
             {
-                if (save.ToLower().IndexOf("http:", StringComparison.Ordinal) < 0 &&
-                    save.ToLower().IndexOf("https:", StringComparison.Ordinal) < 0)
-                    save = "http://" + save;
+                if (url.ToLower().IndexOf("http:", StringComparison.Ordinal) < 0 &&
+                    url.ToLower().IndexOf("https:", StringComparison.Ordinal) < 0)
+                    url = "http://" + url;
                 else
                 {
                     MethodHelper.ELDANORMessage("InputCorrectSystemAddress");
@@ -55,24 +55,24 @@ namespace ELDANOR.CS.Startup
                 }
             }
 
-            if (!save.EndsWith("/"))
-                save += "/";
-            if (save.Length <= 7)
+            if (!url.EndsWith("/"))
+                url += "/";
+            if (url.Length <= 7)
             {
                 MethodHelper.ELDANORMessage("InputCompleteSystemAddress");
                 return;
             }
 
-            IniHelper.IniWriteValue("SetConfig", "ServerUrl", save, "ServerAddress");
+            IniHelper.IniWriteValue("SetConfig", "ServerUrl", url, "ServerAddress");
 
             MethodHelper.entity = (ProceduralEntity)cbbCategory.SelectedItem;
 
-            IniHelper.IniWriteValue("SetConfig", "ServerUrl", save, "ServerAddress");
+            IniHelper.IniWriteValue("SetConfig", "ServerUrl", url, "ServerAddress");
 
             Directory.CreateDirectory($"{Application.StartupPath}//{MethodHelper.entity.Category}");
             File.WriteAllText(
                 $"{Application.StartupPath}//{MethodHelper.entity.Category}/system.txt",
-                save, Encoding.GetEncoding("gb2312"));
+                url, Encoding.GetEncoding("gb2312"));
             Hide();
             var isSelect = chbSelfStart.Checked;
 

@@ -51,14 +51,14 @@ namespace ELDANOR.CS.Startup {
                 return "";
             } else {
                 System.IO.StreamReader sr = new System.IO.StreamReader(Path, System.Text.Encoding.GetEncoding("gb2312"));
-                string Banben = sr.ReadToEnd();
+                string text = sr.ReadToEnd();
                 sr.Close();
                 sr.Dispose();
-                return Banben;
+                return text;
             }
         }
 
-        private void WindowSetup_Load(object sender, EventArgs e) {
+        private void winStartup_Load(object sender, EventArgs e) {
             try {
                 string _Category = RegeditHelper.GetClientCategory();
                 if (string.IsNullOrEmpty(_Category))
@@ -80,7 +80,7 @@ namespace ELDANOR.CS.Startup {
                         ServiceController control = ServiceController.GetServices().FirstOrDefault(service => service.ServiceName == MethodHelper.entity.ServiceName);
                         if (control != null)
                             control.WaitForStatus(ServiceControllerStatus.Stopped);
-                        MethodHelper.WriteLog("WindowSetup_Load Service stop");
+                        MethodHelper.WriteLog("winStartup_Load Service stop");
                     }
                     if (string.IsNullOrEmpty(MethodHelper.entity.ServiceName)) {
                         if (Process.GetProcessesByName(MethodHelper.entity.ProceduralName).ToList().Count > 0) {
@@ -99,7 +99,7 @@ namespace ELDANOR.CS.Startup {
                     worker.WorkerReportsProgress = true;
                     worker.WorkerSupportsCancellation = true;
                     worker.DoWork += new DoWorkEventHandler(DoWork);
-                    worker.ProgressChanged += new ProgressChangedEventHandler(ProgessChanged);
+                    worker.ProgressChanged += new ProgressChangedEventHandler(ProgressChanged);
                     worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(CompleteWork);
                     worker.RunWorkerAsync();
                 }
@@ -148,10 +148,10 @@ namespace ELDANOR.CS.Startup {
         }
 
         public void DoWork(object sender, DoWorkEventArgs e) {
-            ComputeFibonacci(worker, e);
+            UpdateProgram(worker, e);
         }
 
-        public void ProgessChanged(object sender, ProgressChangedEventArgs e) {
+        public void ProgressChanged(object sender, ProgressChangedEventArgs e) {
             progresser.Value = e.ProgressPercentage;
         }
 
@@ -185,14 +185,14 @@ namespace ELDANOR.CS.Startup {
             Application.Exit();
         }
 
-        private void ComputeFibonacci(object sender, DoWorkEventArgs e) {
+        private void UpdateProgram(object sender, DoWorkEventArgs e) {
             try {
                 if (string.IsNullOrEmpty(_systemUrl)) {
                     MethodHelper.ELDANORMessage("TheServerAddressCannotBeEmpty");
                     return;
                 }
                 string UpgradeNumber = GZipCompress.DownloadFile(_systemUrl + "/upgrade/" + MethodHelper.entity.Category + "/ver.txt");
-                string ChargeNumber = Startup.Util.IniHelper.IniSetReadValue("ELDANORProline", "Ver", "1010001", "Ver");
+                string CurrentNumber = Startup.Util.IniHelper.IniSetReadValue("ELDANORProline", "Ver", "1010001", "Ver");
                 string RarPath = MethodHelper._strPath + "\\" + MethodHelper.entity.Category + "\\download\\";
                 if (!Directory.Exists(RarPath)) {
                     Directory.CreateDirectory(RarPath);
@@ -200,9 +200,9 @@ namespace ELDANOR.CS.Startup {
                 string ProceduralPath = MethodHelper._strPath + "\\" + MethodHelper.entity.Category + "\\" + MethodHelper.entity.ProceduralName + ".exe";
                 worker.ReportProgress(10);
                 int _iSysConfig = Convert.ToInt32(UpgradeNumber.Substring(0, 3));
-                int _iClientConfig = Convert.ToInt32(ChargeNumber.Substring(0, 3));
+                int _iClientConfig = Convert.ToInt32(CurrentNumber.Substring(0, 3));
                 int _minSysConfig = Convert.ToInt32(UpgradeNumber.Substring(3, 4));
-                int _minClientConfig = Convert.ToInt32(ChargeNumber.Substring(3, 4));
+                int _minClientConfig = Convert.ToInt32(CurrentNumber.Substring(3, 4));
                 int _tempMin = _iSysConfig;
                 int _tempMax = _iSysConfig >= _iClientConfig ? _iSysConfig : _iSysConfig;
                 int _tempMinTwo = _minClientConfig;
@@ -427,7 +427,7 @@ namespace ELDANOR.CS.Startup {
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.WindowSetup_Load);
+            this.Load += new System.EventHandler(this.winStartup_Load);
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();

@@ -67,7 +67,7 @@ namespace ELDANOR.CS.Startup.Util
         /// <summary>
         /// 判断注册表的item键是否存在
         /// </summary>
-        public static bool IsRegeditKeyExit(string path, string name)
+        public static bool IsRegeditKeyExist(string path, string name)
         {
             //key不存在
             bool blExist = false;
@@ -221,12 +221,12 @@ namespace ELDANOR.CS.Startup.Util
             if (!RegeditHelper.IsRegeditItemExist(key)) RegeditHelper.CreateSubKey(key);
 
             //根据key的值查询原值，再拼接新值
-            object orgVlue = ReadValue(key, value);
-            if (orgVlue == null)
-                orgVlue = ReadValueBySystem(key, value);
+            object orgValue = ReadValue(key, value);
+            if (orgValue == null)
+                orgValue = ReadValueBySystem(key, value);
             RegistryApp(path, strvalue, blSelfStart);//设置开机启动
-            if (orgVlue != null)
-                strvalue += "," + orgVlue.ToString();
+            if (orgValue != null)
+                strvalue += "," + orgValue.ToString();
             SetValue(key, value, strvalue);
         }
 
@@ -260,12 +260,12 @@ namespace ELDANOR.CS.Startup.Util
         {
             //项不存在
             bool blExist = false;
-            string CurrrntUserSID = string.Empty;
-            if (GetCurrentUserSID(ref CurrrntUserSID))//获取当前用户的SID
+            string CurrentUserSID = string.Empty;
+            if (GetCurrentUserSID(ref CurrentUserSID))//获取当前用户的SID
             {
                 using (RegistryKey key = Registry.Users)
                 {
-                    RegistryKey rSubKey = key.OpenSubKey(CurrrntUserSID + @"\" + RegeditItem, true);
+                    RegistryKey rSubKey = key.OpenSubKey(CurrentUserSID + @"\" + RegeditItem, true);
                     if (rSubKey == null) return false;
                     //判断对应的项名下是否存在键
                     string[] items = rSubKey.GetSubKeyNames();
@@ -283,13 +283,13 @@ namespace ELDANOR.CS.Startup.Util
         }
         public static string ReadValueBySystem(string path, string name)//读取健值
         {
-            string CurrrntUserSID = string.Empty;
-            if (GetCurrentUserSID(ref CurrrntUserSID))//获取当前用户的SID
+            string CurrentUserSID = string.Empty;
+            if (GetCurrentUserSID(ref CurrentUserSID))//获取当前用户的SID
             {
                 using (RegistryKey key = Registry.Users)
                 {
                     path = ConvertPath(path);//获取带文件名的路径
-                    RegistryKey software = key.OpenSubKey(CurrrntUserSID + @"\" + path, true);
+                    RegistryKey software = key.OpenSubKey(CurrentUserSID + @"\" + path, true);
                     if (software != null)
                     {
                         object value = software.GetValue(name);
@@ -304,14 +304,14 @@ namespace ELDANOR.CS.Startup.Util
         }
         public static string[] GetSubKeyNamesBySystem(string path)//读取注册表指定路径下的所有项
         {
-            string CurrrntUserSID = string.Empty;
-            if (GetCurrentUserSID(ref CurrrntUserSID))//获取当前用户的SID
+            string CurrentUserSID = string.Empty;
+            if (GetCurrentUserSID(ref CurrentUserSID))//获取当前用户的SID
             {
                 using (RegistryKey key = Registry.Users)
                 {
                     path = ConvertPath(path);//获取带文件名的路径
 
-                    RegistryKey software = key.OpenSubKey(CurrrntUserSID + @"\" + path, true);
+                    RegistryKey software = key.OpenSubKey(CurrentUserSID + @"\" + path, true);
                     if (software != null)
                     {
                         return software.GetSubKeyNames();
@@ -322,13 +322,13 @@ namespace ELDANOR.CS.Startup.Util
         }
         public static string[] GetValueNamesBySystem(string path)//读取注册表的所有健值
         {
-            string CurrrntUserSID = string.Empty;
-            if (GetCurrentUserSID(ref CurrrntUserSID))//获取当前用户的SID
+            string CurrentUserSID = string.Empty;
+            if (GetCurrentUserSID(ref CurrentUserSID))//获取当前用户的SID
             {
                 using (RegistryKey key = Registry.Users)
                 {
                     path = ConvertPath(path);//获取带文件名的路径
-                    RegistryKey software = key.OpenSubKey(CurrrntUserSID + @"\" + path, true);
+                    RegistryKey software = key.OpenSubKey(CurrentUserSID + @"\" + path, true);
                     if (software != null)
                     {
                         return software.GetValueNames();
