@@ -67,16 +67,12 @@ namespace ELDANOR.CS.Startup
 
             MethodHelper.entity = (ProceduralEntity)cbbCategory.SelectedItem;
 
-            IniHelper.IniWriteValue("SetConfig", "ServerUrl", url, "ServerAddress");
-
             Directory.CreateDirectory($"{Application.StartupPath}//{MethodHelper.entity.Category}");
             File.WriteAllText(
                 $"{Application.StartupPath}//{MethodHelper.entity.Category}/system.txt",
                 url, Encoding.GetEncoding("gb2312"));
             Hide();
-            var isSelect = chbSelfStart.Checked;
-
-            RegeditHelper.ClientRegedit(MethodHelper.entity.Category, isSelect);
+            RegeditHelper.ClientRegedit(MethodHelper.entity.Category, chbSelfStart.Checked);
             var frm = new winStartup();
             frm.ShowDialog();
             Application.ExitThread();

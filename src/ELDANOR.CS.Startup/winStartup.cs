@@ -30,7 +30,7 @@ namespace ELDANOR.CS.Startup {
         public winStartup() {
             InitializeComponent();
             if (string.IsNullOrEmpty(_systemUrl)) {
-                _systemUrl = Startup.Util.IniHelper.IniReadValue("SetConfig", "ServerUrl", "ServerAddress");
+                _systemUrl = IniHelper.IniReadValue("SetConfig", "ServerUrl", "ServerAddress");
                 if (string.IsNullOrEmpty(_systemUrl)) {
                     _systemUrl = GetFileText(Application.StartupPath + "/system.txt");
                 }
@@ -40,7 +40,7 @@ namespace ELDANOR.CS.Startup {
             }
             MethodHelper.thisForm = this;
             mutex = new Mutex(true, "ELDANOR.CS.Startup");
-            if (mutex.WaitOne(0, false) == false && string.IsNullOrEmpty(Startup.Util.IniHelper.IniReadValue("Mutex", "IsMutex"))) {
+            if (mutex.WaitOne(0, false) == false && string.IsNullOrEmpty(IniHelper.IniReadValue("Mutex", "IsMutex"))) {
                 MethodHelper.ELDANORMessage("ProgramAlreadyRunning");
                 System.Environment.Exit(0);
             }
@@ -73,7 +73,7 @@ namespace ELDANOR.CS.Startup {
                     }
                     Application.ExitThread();
                 } else {
-                    var p = MethodHelper.listPEntity.Where(x => x.Category.Equals(_Category.ToString(), StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                    var p = MethodHelper.listPEntity.Where(x => x.Category.Equals(_Category, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
                     MethodHelper.entity = p;
                     if (!string.IsNullOrEmpty(MethodHelper.entity.ServiceName)) {
                         MethodHelper.ExecuteCmd("net stop " + MethodHelper.entity.ServiceName);
@@ -83,7 +83,7 @@ namespace ELDANOR.CS.Startup {
                         MethodHelper.WriteLog("winStartup_Load Service stop");
                     }
                     if (string.IsNullOrEmpty(MethodHelper.entity.ServiceName)) {
-                        if (Process.GetProcessesByName(MethodHelper.entity.ProceduralName).ToList().Count > 0) {
+                        if (Process.GetProcessesByName(MethodHelper.entity.ProceduralName).Length > 0) {
                             MethodHelper.ELDANORMessage("ProgramAlreadyRunning");
                             Close();
                             return;
@@ -113,7 +113,6 @@ namespace ELDANOR.CS.Startup {
 
         public void CopyDirectory(string srcPath, string destPath) {
             try {
-                string[] lstDir = Directory.GetFiles(srcPath, "*.*", SearchOption.AllDirectories);
                 DirectoryInfo dir = new DirectoryInfo(srcPath);
                 FileSystemInfo[] fileinfo = dir.GetFileSystemInfos();
                 if (!Directory.Exists(destPath)) {
@@ -132,11 +131,11 @@ namespace ELDANOR.CS.Startup {
                     } else {
                         if (Path.GetExtension(i.FullName) != ".log" && Path.GetFileNameWithoutExtension(i.FullName) != Path.GetFileNameWithoutExtension(this.GetType().Assembly.Location) && Path.GetFileNameWithoutExtension(i.FullName) != MethodHelper.entity.LnkEntity.lnkTName) {
                             if (Path.GetFileNameWithoutExtension(i.FullName) == "ver") {
-                                Startup.Util.IniHelper.IniSetReadValue("ELDANORProline", "Ver", GetFileText(i.FullName), "Ver");
+                                IniHelper.IniSetReadValue("ELDANORProline", "Ver", GetFileText(i.FullName), "Ver");
                             }
                             if (Path.GetFileNameWithoutExtension(i.FullName) == "system") {
-                                Startup.Util.IniHelper.IniWriteValue("SetConfig", "ServerUrl", GetFileText(i.FullName), "ServerAddress");
-                                Startup.Util.IniHelper.IniWriteValue(srcPath + "//config//", "SetConfig", "ServerUrl", GetFileText(i.FullName), "ServerAddress");
+                                IniHelper.IniWriteValue("SetConfig", "ServerUrl", GetFileText(i.FullName), "ServerAddress");
+                                IniHelper.IniWriteValue(srcPath + "//config//", "SetConfig", "ServerUrl", GetFileText(i.FullName), "ServerAddress");
                             }
                             System.IO.File.Move(i.FullName, destPath + "\\" + i.Name);
                         }
@@ -173,7 +172,7 @@ namespace ELDANOR.CS.Startup {
                         if (controller != null)
                             controller.WaitForStatus(ServiceControllerStatus.Running);
                         MethodHelper.WriteLog("Update complete");
-                    } else if (Process.GetProcessesByName(MethodHelper.entity.ProceduralName).ToList().Count <= 0) {
+                    } else if (Process.GetProcessesByName(MethodHelper.entity.ProceduralName).Length <= 0) {
                         Process.Start(MethodHelper._strPath + "\\" + MethodHelper.entity.Category + "\\" + MethodHelper.entity.ProceduralName + ".exe", "ELDANOR");
                     }
                 } catch (Exception ex) {
@@ -192,7 +191,7 @@ namespace ELDANOR.CS.Startup {
                     return;
                 }
                 string UpgradeNumber = GZipCompress.DownloadFile(_systemUrl + "/upgrade/" + MethodHelper.entity.Category + "/ver.txt");
-                string CurrentNumber = Startup.Util.IniHelper.IniSetReadValue("ELDANORProline", "Ver", "1010001", "Ver");
+                string CurrentNumber = IniHelper.IniSetReadValue("ELDANORProline", "Ver", "1010001", "Ver");
                 string RarPath = MethodHelper._strPath + "\\" + MethodHelper.entity.Category + "\\download\\";
                 if (!Directory.Exists(RarPath)) {
                     Directory.CreateDirectory(RarPath);
@@ -216,7 +215,7 @@ namespace ELDANOR.CS.Startup {
                     if (!File.Exists(ProceduralPath) || _iSysConfig != _iClientConfig) {
                         GZipCompress.DownloadFile(_systemUrl + "/upgrade/" + MethodHelper.entity.Category + "/setup/app.rar", RarPath + "app_rar");
                         if (!GZipCompress.DeCompress(RarPath + "app_rar", MethodHelper._strPath + "\\" + MethodHelper.entity.Category + "\\")) {
-                            ELDANOR.CS.Startup.Util.MethodHelper.ELDANORMessage("ProgramUpdateException");
+                            MethodHelper.ELDANORMessage("ProgramUpdateException");
                             Close();
                             return;
                         }
@@ -251,7 +250,7 @@ namespace ELDANOR.CS.Startup {
                                 lbState.Text = LanguageHelper.Language("Decompressing");
                             }));
                             if (!GZipCompress.DeCompress(RarPath + "upgrade_rar", MethodHelper._strPath + "\\" + MethodHelper.entity.Category + "\\")) {
-                                ELDANOR.CS.Startup.Util.MethodHelper.ELDANORMessage("ProgramUpdateException");
+                                MethodHelper.ELDANORMessage("ProgramUpdateException");
                                 Close();
                                 return;
                             }
